@@ -314,7 +314,7 @@ public partial class MainForm : Form
         for (var jour = 1; jour <= joursMois; jour++)
         {
             var date = new DateOnly(_moisAffiche.Year, _moisAffiche.Month, jour);
-            foreach (var creneau in _configuration.Creneaux.Where(c => c.JourSemaine == date.DayOfWeek).OrderBy(c => c.Ordre))
+            foreach (var creneau in _configuration.Creneaux.Where(c => c.Jour == date.DayOfWeek).OrderBy(c => c.Ordre))
             {
                 var rotation = CalculerSemaineRotation(date);
                 // With no assignment, TryGetValue leaves personnelId at its default, so the row

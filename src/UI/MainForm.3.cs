@@ -4,7 +4,6 @@ using GestionPlanningPersonnel.Core.Models;
 using GestionPlanningPersonnel.Core.Services;
 using GestionPlanningPersonnel.UI.Forms;
 using PB.BZH.Licensing;
-using PB.BZH.Licensing.Forms;
 
 namespace GestionPlanningPersonnel.UI;
 
@@ -36,10 +35,10 @@ public partial class MainForm : Form
         var fin = formulaire.UtiliserHoraireStandard ? creneau.Fin : formulaire.Fin;
         var duree = CalculDureeTravail.CalculerDureeComptee(debut, fin);
 
-        if (personnel is not null && personnel.TypeContrat != TypeContrat.Volante)
+        if (personnel is not null && personnel.TypeContrat != TypeContrat.Extra)
         {
             // The row being edited is left out of the sum and replaced by its new duration, so the
-            // old hours of that slot are not counted twice. Volante contracts and unassigned rows
+            // old hours of that slot are not counted twice. Extra contracts and unassigned rows
             // skip the weekly limit.
             var totalSemaine = _lignesRotation
                 .Where(l => l.Semaine == ligne.Semaine

@@ -3,7 +3,6 @@ using System.Text;
 using System.Windows.Forms;
 using GestionPlanningPersonnel.Core.Models;
 using GestionPlanningPersonnel.Core.Services;
-using GestionPlanningPersonnel.Infrastructure.Export;
 using GestionPlanningPersonnel.UI.Forms;
 
 namespace GestionPlanningPersonnel.UI;

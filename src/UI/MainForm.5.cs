@@ -4,7 +4,7 @@ using GestionPlanningPersonnel.Core;
 using GestionPlanningPersonnel.Core.Models;
 
 using PELBERA.Help.Library.Services;
-using PELBERA.Licensing.Core.Services;
+using PB.BZH.Licensing.Core.Services;
 using System.Drawing.Drawing2D;
 using System.Linq;
 using GestionPlanningPersonnel.Core.Services;

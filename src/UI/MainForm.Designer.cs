@@ -163,6 +163,7 @@ namespace GestionPlanningPersonnel.UI
             quitterToolStripMenuItem.Name = "quitterToolStripMenuItem";
             quitterToolStripMenuItem.Size = new Size(234, 22);
             quitterToolStripMenuItem.Text = "Quitter";
+            quitterToolStripMenuItem.Click += quitterToolStripMenuItem_Click;
             // 
             // configurationToolStripMenuItem
             // 

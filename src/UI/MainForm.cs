@@ -6,8 +6,8 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
-using PB.LORDEBEX.Licensing.Core.Services;
-using PB.LORDEBEX.Licensing.UI.Theming;
+using PB.BZH.Licensing.Core.Services;
+using PB.BZH.Licensing.UI.Theming;
 using System.Windows.Forms;
 
 namespace GestionPlanningPersonnel.UI

@@ -346,7 +346,7 @@ public sealed class PlanningDatabaseService
         commande.ExecuteNonQuery();
     }
 
-    private static void ExecuterCommande(
+    internal static void ExecuterCommande(
         SqliteConnection connexion,
         SqliteTransaction transaction,
         string sql)

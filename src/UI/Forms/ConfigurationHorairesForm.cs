@@ -183,7 +183,7 @@ public class ConfigurationHorairesForm : Form
     /// Accepts one- or two-digit hours such as "7:00" or "07:00", ignoring surrounding spaces.
     /// Seconds are refused.
     /// </summary>
-    private static bool TryLireHeure(string texte, out TimeOnly heure)
+    internal static bool TryLireHeure(string texte, out TimeOnly heure)
         => TimeOnly.TryParseExact(texte.Trim(), ["H:mm", "HH:mm"],
             System.Globalization.CultureInfo.InvariantCulture,
             System.Globalization.DateTimeStyles.None, out heure);

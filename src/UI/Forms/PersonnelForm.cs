@@ -127,8 +127,8 @@ namespace GestionPlanningPersonnel.UI.Forms
             }
 
             var typeContrat = (TypeContrat)cboTypeContrat.SelectedItem!;
-            // A zero duration is only allowed for SansDureeDeTravail.
-            if (typeContrat != TypeContrat.SansDureeDeTravail && nudDureeHebdomadaire.Value <= 0)
+            // A zero duration is only allowed for Extra.
+            if (typeContrat != TypeContrat.Extra && nudDureeHebdomadaire.Value <= 0)
             {
                 MessageBox.Show(this, "La durée hebdomadaire doit être renseignée.", "Saisie incomplète",
                     MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -166,10 +166,8 @@ namespace GestionPlanningPersonnel.UI.Forms
             Close();
         }
 
-        [GeneratedRegex(@"(\d{2})(?=\d)")]
-        private static partial Regex RegexTelephone();
+        private static Regex RegexTelephone() => new(@"(\d{2})(?=\d)");
 
-        [GeneratedRegex(@"\D")]
-        private static partial Regex RegexFormatTelephone();
+        private static Regex RegexFormatTelephone() => new(@"\D");
     }
 }
