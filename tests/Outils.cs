@@ -133,7 +133,7 @@ internal sealed class Pilote : IDisposable
     /// </summary>
     public void Verifier()
     {
-        Assert.Empty(Inattendus);
+        Assert.True(Inattendus.Count == 0, string.Join("\n", Inattendus));
         Assert.Empty(_reponses);
     }
 
