@@ -182,7 +182,6 @@ public abstract class EssaiFenetre : IDisposable
     {
         Dossier = Path.Combine(Racine, Guid.NewGuid().ToString("N"));
         Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(Dossier, "donnees"));
-        Environment.SetEnvironmentVariable("TMPDIR", Directory.CreateDirectory(Path.Combine(Dossier, "tmp")).FullName);
         Environment.SetEnvironmentVariable("MAPI_DOSSIER_BROUILLONS", Path.Combine(Dossier, "brouillons"));
     }
 
