@@ -116,11 +116,17 @@ internal sealed class Pilote : IDisposable
             .PerformClick();
 
     /// <summary>
-    /// Types a path into an open or save file dialog and confirms it.
+    /// Types a path into an open or save file dialog and confirms it; without a path, cancels it.
     /// </summary>
-    public static void Fichier(Form dialogue, string chemin)
+    public static void Fichier(Form dialogue, string? chemin)
     {
         var fichier = Reflexion.Champ<FileDialog>(dialogue, "owner");
+        if (chemin is null)
+        {
+            Reflexion.Champ<Button>(fichier, "cancelButton").PerformClick();
+            return;
+        }
+
         Reflexion.Champ<ComboBox>(fichier, "fileNameComboBox").Text = chemin;
         Reflexion.Champ<Button>(fichier, "openSaveButton").PerformClick();
     }

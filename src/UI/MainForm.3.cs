@@ -173,6 +173,7 @@ public partial class MainForm : Form
             // The staff list is not cleared here, so it carries over to the new planning.
             _affectations.Clear();
             _exceptionsHoraires.Clear();
+            _exceptionsHorairesRotation.Clear();
             _rotation.Clear();
             _configuration = ConfigurationPlanning.CreerConfigurationSyrera();
             _cheminFichier = null;

@@ -21,7 +21,10 @@ public static class HelpHelper
             if (string.IsNullOrWhiteSpace(profile.UpdateFeedUrl))
                 throw new InvalidOperationException("Aucune adresse de mise à jour n'est configurée.");
 
-            var adresse = new Uri(new Uri(AppDomain.CurrentDomain.BaseDirectory), profile.UpdateFeedUrl);
+            // A relative setting is a path from the program's folder.
+            var adresse = Uri.TryCreate(profile.UpdateFeedUrl, UriKind.Absolute, out var absolue)
+                ? absolue
+                : new Uri(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, profile.UpdateFeedUrl));
             using var client = new WebClient();
             var derniere = Version.Parse(client.DownloadString(adresse).Trim());
             message = derniere > profile.Version
