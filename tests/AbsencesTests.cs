@@ -62,6 +62,11 @@ public sealed class AbsencesTests : EssaiFenetre
             Assert.Null(planning[5].PersonnelId);
             Assert.Null(planning[6].PersonnelId);
             Assert.Equal(jeanne.Id, planning[22].PersonnelId);
+
+            // Saving the staff afterwards keeps the absences.
+            pilote.Puis(f => Fenetres.SaisirPersonnel(f, "Martin"));
+            Fenetres.Cliquer(fenetre, "btnAjouterPersonnel");
+            pilote.Verifier();
         });
 
         AvecFenetre((fenetre, _) =>

@@ -14,10 +14,12 @@ public static class ThemeManager
 
     private static void Appliquer(Control controle)
     {
-        controle.ForeColor = Texte;
-        controle.BackColor = controle is TextBoxBase or ComboBox or ListControl or NumericUpDown or DateTimePicker
-            ? FondSaisie
-            : Fond;
+        // Date pickers keep their own colours: Mono paints their box white whatever BackColor says.
+        if (controle is not DateTimePicker)
+        {
+            controle.ForeColor = Texte;
+            controle.BackColor = controle is TextBoxBase or ListControl or NumericUpDown ? FondSaisie : Fond;
+        }
 
         if (controle is DataGridView grille)
         {
