@@ -195,18 +195,28 @@ internal sealed class Trait : Element
             x, y + _epaisseur / 2, x + largeur, y + _epaisseur / 2);
 }
 
-internal sealed class Colonne : Element
+/// <summary>
+/// The items of a column or a row, each taking the style of the container they were made in.
+/// </summary>
+internal abstract class Elements : Element
 {
     private readonly TextStyle _style;
-    private readonly List<Conteneur> _elements = new();
+    protected readonly List<Conteneur> _elements = new();
 
-    public Colonne(TextStyle style) => _style = style;
+    protected Elements(TextStyle style) => _style = style;
 
     public Conteneur Ajouter()
     {
         var element = new Conteneur(_style);
         _elements.Add(element);
         return element;
+    }
+}
+
+internal sealed class Colonne : Elements
+{
+    public Colonne(TextStyle style) : base(style)
+    {
     }
 
     public override float Mesurer(float largeur) => _elements.Sum(e => e.Mesurer(largeur));
@@ -227,18 +237,10 @@ internal sealed class Colonne : Element
     public override IEnumerable<Tranche> Trancher(float largeur) => _elements.SelectMany(e => e.Trancher(largeur));
 }
 
-internal sealed class Rangee : Element
+internal sealed class Rangee : Elements
 {
-    private readonly TextStyle _style;
-    private readonly List<Conteneur> _elements = new();
-
-    public Rangee(TextStyle style) => _style = style;
-
-    public Conteneur Ajouter()
+    public Rangee(TextStyle style) : base(style)
     {
-        var element = new Conteneur(_style);
-        _elements.Add(element);
-        return element;
     }
 
     public override float Mesurer(float largeur)

@@ -186,7 +186,7 @@ public sealed class PersonnelPdfService
     /// <summary>
     /// Style d'une cellule d'en-tête.
     /// </summary>
-    private static QuestPDF.Infrastructure.IContainer CelluleEntete(
+    internal static QuestPDF.Infrastructure.IContainer CelluleEntete(
         QuestPDF.Infrastructure.IContainer container
     )
     {

@@ -131,7 +131,7 @@ public sealed class PlanningPdfService
             {
                 foreach (var titre in new[] { "Période", "Type", "Commentaire" })
                 {
-                    header.Cell().Element(CelluleEntete).Text(titre);
+                    header.Cell().Element(PersonnelPdfService.CelluleEntete).Text(titre);
                 }
             });
 
@@ -182,7 +182,7 @@ public sealed class PlanningPdfService
             {
                 foreach (var titre in new[] { "Date", "Jour", "Arrivée", "Départ", "Durée" })
                 {
-                    header.Cell().Element(CelluleEntete).Text(titre);
+                    header.Cell().Element(PersonnelPdfService.CelluleEntete).Text(titre);
                 }
             });
 
@@ -204,19 +204,6 @@ public sealed class PlanningPdfService
 
     private static DateOnly ObtenirLundi(DateOnly date)
         => date.AddDays(-(((int)date.DayOfWeek + 6) % 7));
-
-    /// <summary>
-    /// Style d'une cellule d'en-tête.
-    /// </summary>
-    private static IContainer CelluleEntete(IContainer container)
-    {
-        return container
-            .Background("#244A73")
-            .Border(0.5f)
-            .BorderColor("#B8C0C8")
-            .Padding(3)
-            .DefaultTextStyle(style => style.Bold().FontColor(Colors.White));
-    }
 
     /// <summary>
     /// Ajoute une cellule de données au tableau PDF.
