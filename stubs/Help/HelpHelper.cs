@@ -26,7 +26,10 @@ public static class HelpHelper
                 ? absolue
                 : new Uri(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, profile.UpdateFeedUrl));
             using var client = new WebClient();
-            var derniere = Version.Parse(client.DownloadString(adresse).Trim());
+            // The feed's last line that is not a '#' comment holds the version.
+            var derniere = Version.Parse(client.DownloadString(adresse).Split('\n')
+                .Select(ligne => ligne.Trim())
+                .Last(ligne => ligne.Length > 0 && !ligne.StartsWith("#")));
             message = derniere > profile.Version
                 ? $"Une nouvelle version est disponible : {derniere}.\n\nVersion installée : {profile.Version}."
                 : $"Votre version ({profile.Version}) est à jour.";
