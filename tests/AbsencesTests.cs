@@ -76,4 +76,29 @@ public sealed class AbsencesTests : EssaiFenetre
                 (absence.Type, absence.DateDebut, absence.DateFin, absence.Commentaire));
         });
     }
+
+    [Fact]
+    public void Une_absence_ajoutee_libere_aussi_les_services_des_autres_mois()
+    {
+        AvecFenetre((fenetre, pilote) =>
+        {
+            var mois = Reflexion.Champ<DateTimePicker>(fenetre, "dtpMois");
+            mois.Value = new DateTime(2026, 2, 1);
+            pilote.Puis(f => Fenetres.SaisirPersonnel(f, "Dupont"));
+            Fenetres.Cliquer(fenetre, "btnAjouterPersonnel");
+            var jeanne = Fenetres.Personnels(fenetre)[0];
+            Fenetres.Affecter(fenetre, "dgvPlanning", 5, jeanne.Id);
+            mois.Value = new DateTime(2026, 3, 1);
+
+            // The absence is entered while March is shown; no control reaches AjouterAbsence today.
+            pilote.Puis(f => Saisir(f, jeanne, TypeAbsence.Conge, new DateTime(2026, 2, 2), new DateTime(2026, 2, 4)))
+                .Puis(DialogResult.OK);
+            Reflexion.Appeler(fenetre, "AjouterAbsence");
+            pilote.Verifier();
+            Assert.StartsWith("Jeanne DUPONT était affecté", pilote.Messages[0]);
+
+            mois.Value = new DateTime(2026, 2, 1);
+            Assert.Null(Fenetres.LignesPlanning(fenetre)[5].PersonnelId);
+        });
+    }
 }

@@ -226,7 +226,7 @@ public partial class MainForm : Form
     }
 
     private string ConstruireNomFichierPlanningPdf(Personnel personnel) =>
-        $"Planning-{personnel.Prenom}-{personnel.Nom}-{_moisAffiche:yyyy-MM}.pdf";
+        $"Planning-{NettoyerNomFichier(personnel.Prenom + "-" + personnel.Nom)}-{_moisAffiche:yyyy-MM}.pdf";
 
     private string GenererPdfPersonnelTemporaire(Personnel personnel)
     {

@@ -386,14 +386,23 @@ namespace GestionPlanningPersonnel.UI
         private void RetirerAffectationsPendantAbsence(AbsencePersonnel absence)
         {
             var aModifie = false;
-            // Only rows loaded in _lignesPlanning, meaning the displayed month, are scanned. Each
-            // freed row is cleared both in the grid and in _affectations.
+            // Rows loaded in _lignesPlanning, meaning the displayed month, are cleared both in the
+            // grid and in _affectations; the other months are only held in _affectations.
             foreach (var ligne in _lignesPlanning
                 .Where(l => l.PersonnelId == absence.PersonnelId && absence.Contient(l.Date))
                 .ToList())
             {
                 ligne.PersonnelId = null;
                 _affectations.Remove((ligne.Date, ligne.CreneauId));
+                aModifie = true;
+            }
+
+            foreach (var cle in _affectations
+                .Where(a => a.Value == absence.PersonnelId && absence.Contient(a.Key.Date))
+                .Select(a => a.Key)
+                .ToList())
+            {
+                _affectations.Remove(cle);
                 aModifie = true;
             }
 
