@@ -1,15 +1,10 @@
 using System.Diagnostics;
 
-using GestionPlanningPersonnel.Core;
 using GestionPlanningPersonnel.Core.Models;
 
 using PELBERA.Help.Library.Services;
-using PB.BZH.Licensing.Core.Services;
-using System.Drawing.Drawing2D;
 using System.Linq;
 using GestionPlanningPersonnel.Core.Services;
-
-using SystemColors = System.Drawing.SystemColors;
 
 using GestionPlanningPersonnel.Core.Profiles;
 
@@ -17,7 +12,7 @@ namespace GestionPlanningPersonnel.UI;
 
 public partial class MainForm : Form
 {
-    #region Gestion ...
+    #region Gestion de l'aide
 
     private async void mnuCheckForUpdates_Click(object sender, EventArgs e) => HelpHelper.mnuCheckForUpdates(this, _profile);
 
@@ -164,7 +159,7 @@ public partial class MainForm : Form
         var chemin = Path.Combine(dossier, $"Planning-{baseNom}-{_moisAffiche:yyyy-MM}.pdf");
 
         _planningPdfService.GenererPdf(chemin, [personnel], _lignesPlanning, _moisAffiche, _absences);
-        GestionPlanningPersonnel.Core.Services.MapiMailService.OuvrirBrouillon(personnel, chemin, _moisAffiche);
+        MapiMailService.OuvrirBrouillon(personnel, chemin, _moisAffiche);
     }
 
 

@@ -3,7 +3,6 @@ using System.Text;
 using GestionPlanningPersonnel.Core.Models;
 using GestionPlanningPersonnel.Core.Services;
 using GestionPlanningPersonnel.UI.Forms;
-using PB.BZH.Licensing;
 
 namespace GestionPlanningPersonnel.UI;
 

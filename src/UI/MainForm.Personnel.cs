@@ -385,10 +385,8 @@ public partial class MainForm : Form
                     _chargementEnCours = chargementPrecedent;
                 }
 
-                var owner = this;
-
                 MessageBox.Show(
-                    owner,
+                    this,
                     $"Affectation impossible.\n\n" +
                     $"{personnel?.NomComplet ?? "Ce salarié"} est absent " +
                     $"le {ligne.Date:dd/MM/yyyy}.\n\n" +

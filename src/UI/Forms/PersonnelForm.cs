@@ -62,7 +62,7 @@ namespace GestionPlanningPersonnel.UI.Forms
 
             // Removes every non-digit, so spaces, dots, dashes and the "+" all disappear before
             // the length checks.
-            var chiffres = RegexFormatTelephone().Replace(saisie, "");
+            var chiffres = RegexNonChiffre().Replace(saisie, "");
 
             // The French country code 33 is stripped in two forms: "+33 0 6 12 34 56 78" gives 12
             // digits "330612345678", which becomes "0612345678"; "+33 6 12 34 56 78" gives 11
@@ -83,7 +83,7 @@ namespace GestionPlanningPersonnel.UI.Forms
 
             // Inserts a space after each pair of digits that is followed by another digit, so
             // "0612345678" becomes "06 12 34 56 78" with no trailing space.
-            numeroFormate = RegexTelephone().Replace(chiffres, "$1 ");
+            numeroFormate = RegexPaireChiffres().Replace(chiffres, "$1 ");
             return true;
         }
 
@@ -166,8 +166,8 @@ namespace GestionPlanningPersonnel.UI.Forms
             Close();
         }
 
-        private static Regex RegexTelephone() => new(@"(\d{2})(?=\d)");
+        private static Regex RegexPaireChiffres() => new(@"(\d{2})(?=\d)");
 
-        private static Regex RegexFormatTelephone() => new(@"\D");
+        private static Regex RegexNonChiffre() => new(@"\D");
     }
 }
